@@ -2,8 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using lannebex.domain;
-using lannebex.Data;
-using lannebex.Utility;
 using UnityEngine.UI;
 using lannebex;
 using DG.Tweening;
@@ -61,8 +59,7 @@ public class DoorLevelManager : MonoBehaviour
 				min ++;
 			}
 			
-			// The "00" format rounds, so sec just under 60 can show as 60 for one frame.
-			time.text = min.ToString("00") + ":" + sec.ToString("00");	
+			time.text = min.ToString("00") + ":" + ((int)sec).ToString("00");	
 		}
 	}
 

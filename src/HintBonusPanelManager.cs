@@ -1,11 +1,9 @@
 using SmartLocalization;
 using UnityEngine;
-using com.pozirk303;
 using lannebex.domain;
 using Fabric.Answers;
 using UnityEngine.Analytics;
 using System.Collections.Generic;
-using UnityEngine.Assertions;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using System;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using lannebex.domain;
-using com.pozirk303;
 using SmartLocalization;
 
 /// <summary>
@@ -69,7 +68,7 @@ public class LoadSceneAnimationController : MonoBehaviour {
 
         if (resultFlag == 1)
         {
-            StartCoroutine(OpenLevelCoroutine());
+            StartCoroutine(SceneManager.GetActiveScene().name == "LoadScreen" ? OpenLevelCoroutine() : OpenLevelOrHidePrescriptCoroutine());
         }
     }
 

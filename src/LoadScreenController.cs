@@ -4,7 +4,6 @@ using UnityEngine.SceneManagement;
 using SmartLocalization;
 using lannebex.domain;
 using UnityEngine.UI;
-using com.pozirk303;
 
 /// <summary>
 /// Story loading screen that opens the queued level after 20 seconds or on a tap after two seconds.

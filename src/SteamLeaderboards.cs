@@ -1,6 +1,5 @@
 using UnityEngine;
 using lannebex.domain;
-using lannebex.device;
 /// <summary>
 /// Empty component; it has no fields or methods.
 /// </summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using lannebex;
-using lannebex.Utility;
 
 /// <summary>
 /// Empty internal component with no fields or methods.

@@ -134,12 +134,15 @@ public class TransformKeys : MonoBehaviour
     {
         if( myCurrentPlace != null)
         {
-            // This clears PlaceIngridientsController, while OnMouseUp clears PlaceKeysController,
-            // so a key held by a PlaceKeysController keeps that slot's reference here.
             PlaceIngridientsController pc = myCurrentPlace.GetComponent<PlaceIngridientsController>();
             if (pc != null)
             {
                 pc.keyAtThePlace = null;
+            }
+            PlaceKeysController pk = myCurrentPlace.GetComponent<PlaceKeysController>();
+            if (pk != null)
+            {
+                pk.keyAtThePlace = null;
             }
             myCurrentPlace = null;
         }

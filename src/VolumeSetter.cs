@@ -1,10 +1,7 @@
 using UnityEngine;
 using lannebex.domain;
-using lannebex.Data;
-using lannebex.Utility;
 using lannebex;
 using DG.Tweening;
-using Stores;
 
 /// <summary>
 /// Shows OffGO when the matching volume is near zero and hides it when near full.

@@ -633,7 +633,7 @@ namespace lannebex.domain {
 			if(null != dialogCanvyas){
 				Transform dialog = dialogCanvyas.transform.Find("Dialog");
 				if(null != dialog && dialog.gameObject.activeSelf){
-					dialog.gameObject.GetComponent<SuggestDialogManager>().CloseDialog();
+					dialog.gameObject.GetComponent<DialogPanelManager>().OkButton();
 				}
 
 				Transform shop = dialogCanvyas.transform.Find("Shop");
@@ -648,7 +648,7 @@ namespace lannebex.domain {
 			}
 
 			//main menu dialogs
-			if(UnityEngine.SceneManagement.SceneManager.GetActiveScene().name.Equals("Menu")) {
+			if(UnityEngine.SceneManagement.SceneManager.GetActiveScene().name.Equals("MainMenu")) {
 
 				GameObject shopPanel = GameObject.Find ("Shop");
 				if(null != shopPanel){

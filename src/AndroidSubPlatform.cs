@@ -1,0 +1,6 @@
+public enum AndroidSubPlatform {
+	GooglePlay,
+	SamsungGalaxyApps,
+	Amazon,
+	AmazonUnderground
+}

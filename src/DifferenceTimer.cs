@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class DifferenceTimer : MonoBehaviour {
+	public bool ignoreClickCounting = false;
+}

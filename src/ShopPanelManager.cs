@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class ShopPanelManager : MonoBehaviour {
+	public void CloseDialog(){
+		gameObject.SetActive(false);
+	}
+}

@@ -1,0 +1,5 @@
+namespace lannebex.domain {
+	public class AppModel {
+		public NortevikPlayer CurrentPlayer = new NortevikPlayer();
+	}
+}

@@ -1,0 +1,39 @@
+using System;
+using System.IO;
+using UnityEngine;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Each test starts from a fresh engine, no saved preferences and no TagManager container.</summary>
+public abstract class GameTest
+{
+    protected GameTest()
+    {
+        Host.Reset();
+        File.Delete("TagManager.txt");
+        GTM_Singleton<TagManagerObject>.Reset();
+        lannebex.domain.AppController.isDebugBuild = false;
+        Scenes.Register();
+    }
+
+    /// <summary>Runs frames until the condition holds, for at most the given seconds.</summary>
+    protected static bool RunUntil(Func<bool> condition, float seconds = 60f)
+    {
+        for (float t = 0; t < seconds; t += 1f / 30f)
+        {
+            if (condition()) return true;
+            Host.Frame(1f / 30f);
+        }
+        return condition();
+    }
+
+    /// <summary>What the game prints while the action runs.</summary>
+    protected static string Output(Action action)
+    {
+        TextWriter old = Console.Out;
+        var writer = new StringWriter();
+        Console.SetOut(writer);
+        try { action(); } finally { Console.SetOut(old); }
+        return writer.ToString();
+    }
+}
