@@ -10,6 +10,9 @@ using UnityEngine.UI;
 /// </summary>
 public static class Scenes
 {
+    /// <summary>Objects a test adds to a scene as it is built, by build index.</summary>
+    public static Action<int> Content;
+
     public static void Register()
     {
         var list = new List<(string, Action)> { ("Start", StartScene), ("MainMenu", Common) };
@@ -19,6 +22,12 @@ public static class Scenes
             list.Add((AppController.GetLevelNameByIndex(i - 1), () => Level(index)));
         }
         list.Add(("LoadScreen", LoadScreen));
+        for (int i = 0; i < list.Count; i++)
+        {
+            int index = i;
+            Action build = list[i].Item2;
+            list[i] = (list[i].Item1, () => { build(); Content?.Invoke(index); });
+        }
         Host.SetScenes(list.ToArray());
     }
 

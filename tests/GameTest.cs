@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
@@ -13,7 +14,21 @@ public abstract class GameTest
         File.Delete("TagManager.txt");
         GTM_Singleton<TagManagerObject>.Reset();
         lannebex.domain.AppController.isDebugBuild = false;
+        Scenes.Content = null;
         Scenes.Register();
+    }
+
+    /// <summary>Starts the game (scene 0) if needed, then loads the scene with the test's objects built into it.</summary>
+    protected static void LoadScene(int index, Action build = null)
+    {
+        Scenes.Content = i => { if (i == index && build != null) build(); };
+        if (lannebex.domain.AppController.Instance == null)
+        {
+            Host.LoadFirstScene();
+            Host.Frame();
+        }
+        SceneManager.LoadScene(index);
+        Host.Frame();
     }
 
     /// <summary>Runs frames until the condition holds, for at most the given seconds.</summary>
