@@ -63,7 +63,7 @@ namespace UnityEngine
         {
             foreach (MonoBehaviour b in Tree(go))
             {
-                if (deferDepth > 0) { pending.Add(b); continue; }
+                if (deferDepth > 0) { if (!pending.Contains(b)) pending.Add(b); continue; }
                 if (!b.awoken) Wake(b);
                 else if (b.enabled && b.gameObject.activeInHierarchy) Call(b, "OnEnable");
             }

@@ -43,7 +43,7 @@ namespace UnityEngine
             {
                 if (!go.activeInHierarchy) continue;
                 if (go is T g) list.Add(g);
-                foreach (Component c in go.components) if (c is T t && !(c is Behaviour b && !b.enabled)) list.Add(t);
+                foreach (Component c in go.components) if (c is T t) list.Add(t);
             }
             return list.ToArray();
         }
