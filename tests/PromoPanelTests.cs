@@ -66,9 +66,8 @@ public class PromoPanelTests : GameTest
     [Fact]
     public void WithEveryGameInstalledThePanelClosesAtOnce()
     {
-        foreach (string id in new[] { Beauty, Romance, Holmes, "com.zenvozo.hiddenobjectadventure.aroundtheworld", "com.zenvozo.zombies", "com.zenvozo.timetrap" })
-            Host.InstalledPackages.Add(id);
-        HintBonusPanelManager panel = OpenAfter(4);
+        HintBonusPanelManager panel = OpenAfter(4, () => Host.InstalledPackages.UnionWith(
+            (Beauty + "," + AppController.Instance.TAGsManager.getTAGsValue(TAGsManager.promo_applicationIDForPromo)).Split(',')));
         Host.Frame();
         Assert.True(panel == null);
         Assert.Equal(4, Scene());
