@@ -33,7 +33,6 @@ namespace UnityEngine
 
 namespace UnityEngine.Events
 {
-    public delegate void UnityAction();
     public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 }
 
@@ -64,7 +63,7 @@ namespace UnityEngine.SceneManagement
 
         public static void LoadScene(string sceneName)
         {
-            int index = Engine.scenes.FindIndex(s => s.Key == sceneName);
+            int index = Engine.scenes.FindIndex(s => s.name == sceneName);
             if (index < 0) Debug.LogError("Scene '" + sceneName + "' couldn't be loaded because it is not in the build settings");
             else Engine.sceneToLoad = index;
         }

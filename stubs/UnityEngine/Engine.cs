@@ -12,8 +12,8 @@ namespace UnityEngine
         internal static List<GameObject> objects = new List<GameObject>();
         internal static List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         internal static List<Coroutine> coroutines = new List<Coroutine>();
-        internal static List<KeyValuePair<Object, float>> destroys = new List<KeyValuePair<Object, float>>();
-        internal static List<KeyValuePair<MonoBehaviour, KeyValuePair<string, float>>> invokes = new List<KeyValuePair<MonoBehaviour, KeyValuePair<string, float>>>();
+        internal static List<(Object obj, float time)> destroys = new List<(Object, float)>();
+        internal static List<(MonoBehaviour owner, string method, float time)> invokes = new List<(MonoBehaviour, string, float)>();
         internal static List<Component> pending = new List<Component>();
         internal static int deferDepth;
         internal static int sceneToLoad = -1;
@@ -114,10 +114,8 @@ namespace UnityEngine
         internal static void Frame(float dt)
         {
             Time.frameCount++;
-            Time.unscaledDeltaTime = dt;
             Time.deltaTime = dt * Time.timeScale;
             Time.time += Time.deltaTime;
-            Time.unscaledTime += dt;
 
             for (int i = 0; i < behaviours.Count; i++)
             {
@@ -130,37 +128,37 @@ namespace UnityEngine
             }
             foreach (MonoBehaviour b in behaviours.ToArray())
                 if (!b.destroyed && b.started && b.enabled && b.gameObject.activeInHierarchy) Call(b, "Update");
-            RunCoroutines("frame");
+            RunCoroutines(false);
             foreach (var inv in invokes.ToArray())
             {
-                if (Time.time < inv.Value.Value) continue;
+                if (Time.time < inv.time) continue;
                 invokes.Remove(inv);
-                if (inv.Key != null) Call(inv.Key, inv.Value.Key);
+                if (inv.owner != null) Call(inv.owner, inv.method);
             }
-            RunCoroutines("end");
+            RunCoroutines(true);
             foreach (var d in destroys.ToArray())
             {
-                if (Time.time < d.Value) continue;
+                if (Time.time < d.time) continue;
                 destroys.Remove(d);
-                DestroyNow(d.Key);
+                DestroyNow(d.obj);
             }
             behaviours.RemoveAll(b => b.destroyed);
             if (sceneToLoad >= 0) LoadNow(sceneToLoad);
             Input.EndFrame();
         }
 
-        static void RunCoroutines(string pass)
+        static void RunCoroutines(bool endOfFrame)
         {
             foreach (Coroutine co in coroutines.ToArray())
             {
                 if (!co.Alive) co.done = true;
-                else if (co.Ready(pass)) co.Step();
+                else if (co.Ready(endOfFrame)) co.Step();
             }
             coroutines.RemoveAll(co => co.done);
         }
 
         // ---- scenes ----
-        internal static List<KeyValuePair<string, Action>> scenes = new List<KeyValuePair<string, Action>>();
+        internal static List<(string name, Action build)> scenes = new List<(string, Action)>();
         internal static Scene active;
 
         internal static void LoadNow(int index)
@@ -168,10 +166,10 @@ namespace UnityEngine
             sceneToLoad = -1;
             foreach (GameObject go in objects.ToArray())
                 if (go.transform.parent == null && !go.kept && !go.prefab) DestroyNow(go);
-            foreach (var d in destroys.ToArray()) if (d.Key.destroyed) destroys.Remove(d);
-            active = new Scene(scenes[index].Key, index);
+            foreach (var d in destroys.ToArray()) if (d.obj.destroyed) destroys.Remove(d);
+            active = new Scene(scenes[index].name, index);
             BeginBuild();
-            scenes[index].Value();
+            scenes[index].build();
             EndBuild();
             SceneManager.OnLoaded(active);
         }
@@ -256,8 +254,7 @@ namespace UnityEngine
 
         public static void SetScenes(params (string name, Action build)[] scenes)
         {
-            Engine.scenes.Clear();
-            foreach (var s in scenes) Engine.scenes.Add(new KeyValuePair<string, Action>(s.name, s.build));
+            Engine.scenes = new List<(string name, Action build)>(scenes);
         }
 
         public static void LoadFirstScene() { Engine.LoadNow(0); }

@@ -23,8 +23,6 @@ namespace UnityEngine
             return co;
         }
 
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
-
         public void StopAllCoroutines()
         {
             foreach (Coroutine co in Engine.coroutines) if (co.owner == this) co.done = true;
@@ -32,10 +30,8 @@ namespace UnityEngine
 
         public void Invoke(string methodName, float time)
         {
-            Engine.invokes.Add(new KeyValuePair<MonoBehaviour, KeyValuePair<string, float>>(this, new KeyValuePair<string, float>(methodName, Time.time + time)));
+            Engine.invokes.Add((this, methodName, Time.time + time));
         }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 
     public class YieldInstruction { }
@@ -66,11 +62,11 @@ namespace UnityEngine
 
         internal bool Alive { get { return !done && owner != null && owner.gameObject.activeInHierarchy; } }
 
-        /// <summary>Whether the coroutine may go on in this pass: "frame" (after Update) or "end" (end of frame).</summary>
-        internal bool Ready(string pass)
+        /// <summary>Whether the coroutine may go on in this pass: after Update, or at the end of the frame.</summary>
+        internal bool Ready(bool endOfFrame)
         {
-            if (waitFor is WaitForEndOfFrame) return pass == "end";
-            if (pass == "end") return false;
+            if (waitFor is WaitForEndOfFrame) return endOfFrame;
+            if (endOfFrame) return false;
             if (waitFor is Coroutine other) return other.done;
             if (yieldFrame >= Time.frameCount) return false;
             if (waitFor is WaitForSeconds) return Time.time >= resumeAt;
