@@ -35,5 +35,6 @@ public static class Program
             if (index >= 2 && index < SceneManager.sceneCountInBuildSettings - 1) break;
         }
         output.WriteLine("Sessions: " + AppController.Instance.SessionCount);
+        Host.Quit();
     }
 }

@@ -17,7 +17,6 @@ public class EditorToolTests : GameTest
         });
         gen.tmp = Host.MakePrefab("Item", p => p.AddComponent<Image>());
         gen.nameXML = "TestLevel";
-        gen.items = new List<GameObject>();
         gen.GenItms();
         var expected = new[] { ("cup", 10, -20, 40, 50), ("key", 120, -40, 24, 60), ("vase", 200, -150, 48, 72) };
         Assert.Equal(3, gen.items.Count);

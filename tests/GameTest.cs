@@ -13,6 +13,7 @@ public abstract class GameTest
         Host.Reset();
         File.Delete("TagManager.txt");
         GTM_Singleton<TagManagerObject>.Reset();
+        SmartLocalization.LanguageManager.Reset();
         lannebex.domain.AppController.isDebugBuild = false;
         Scenes.Content = null;
         Scenes.Register();

@@ -26,4 +26,14 @@ public class LocalizationTests : GameTest
         Debug.isDebugBuild = true;
         Assert.Equal("wrong key", lang.GetString("no_key"));
     }
+
+    [Fact]
+    public void DeviceLanguageThatDoesNotShipKeepsTheEnglishTexts()
+    {
+        Application.systemLanguage = SystemLanguage.German;
+        Host.LoadFirstScene();
+        LanguageController lang = LanguageController.Instance;
+        Assert.Equal("de", lang.GetLanguage());
+        Assert.Equal("OK", lang.GetString("alert_ok"));
+    }
 }

@@ -14,6 +14,17 @@ namespace SmartLocalization
 
 		readonly Dictionary<string, string> values = new Dictionary<string, string>();
 
+		/// <summary>Made with the default language loaded.</summary>
+		LanguageManager()
+		{
+			ChangeLanguage("en");
+		}
+
+		public static void Reset()
+		{
+			instance = null;
+		}
+
 		public void ChangeLanguage(string languageCode)
 		{
 			TextAsset asset = Resources.Load<TextAsset>("Localization/" + languageCode);

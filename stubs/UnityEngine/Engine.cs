@@ -213,15 +213,27 @@ namespace UnityEngine
             return go;
         }
 
+        static IEnumerable<FieldInfo> SerializedFields(Type type)
+        {
+            for (Type t = type; t != typeof(Component); t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (!f.IsInitOnly && (f.IsPublic || f.GetCustomAttribute<SerializeField>() != null)) yield return f;
+        }
+
         static void CopyFields(Component from, Component to, Dictionary<Object, Object> map)
         {
-            for (Type t = from.GetType(); t != typeof(Component); t = t.BaseType)
-                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                {
-                    if (f.IsInitOnly) continue;
-                    if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
-                    f.SetValue(to, Remap(f.GetValue(from), map));
-                }
+            foreach (FieldInfo f in SerializedFields(from.GetType())) f.SetValue(to, Remap(f.GetValue(from), map));
+        }
+
+        /// <summary>Serialized list and array fields start empty, never null.</summary>
+        internal static void EmptyLists(Component c)
+        {
+            foreach (FieldInfo f in SerializedFields(c.GetType()))
+            {
+                if (f.GetValue(c) != null) continue;
+                if (f.FieldType.IsArray) f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
+                else if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(f.FieldType));
+            }
         }
 
         static object Remap(object v, Dictionary<Object, Object> map)
@@ -303,6 +315,9 @@ namespace UnityEngine
         }
 
         /// <summary>Forgets every object, scene, time, input and saved preference (for tests).</summary>
+        /// <summary>The application quits: the engine writes the preferences to disk.</summary>
+        public static void Quit() { PlayerPrefs.Save(); }
+
         public static void Reset()
         {
             foreach (GameObject go in Engine.objects)

@@ -22,6 +22,11 @@ namespace UnityEngine
             return co;
         }
 
+        public void StopCoroutine(Coroutine routine)
+        {
+            if (routine != null) routine.done = true;
+        }
+
         public void StopAllCoroutines()
         {
             foreach (Coroutine co in Engine.coroutines) if (co.owner == this) co.done = true;

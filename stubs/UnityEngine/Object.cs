@@ -95,7 +95,9 @@ namespace UnityEngine
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
         public Component AddComponent(Type type)
         {
-            Component c = Attach((Component)Activator.CreateInstance(type, true));
+            var c = (Component)Activator.CreateInstance(type, true);
+            Engine.EmptyLists(c);
+            Attach(c);
             if (Engine.deferDepth > 0) Engine.pending.Add(c);
             else Engine.Wake(c);
             return c;
