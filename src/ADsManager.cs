@@ -22,7 +22,11 @@ public class ADsManager : MonoBehaviour {
 	}
 
 	public void NortevikShowInterstitial(){
-		int scenesBetweenADs = int.Parse(AppController.Instance.TAGsManager.getTAGsValue(TAGsManager.feature_ScenesBetweenADs));
+		int scenesBetweenADs = 2;
+		if(!int.TryParse(AppController.Instance.TAGsManager.getTAGsValue(TAGsManager.feature_ScenesBetweenADs), out scenesBetweenADs)){
+			NortevikUtils.NortevikDebugWarning("NORTEVIK ADsManager : NortevikShowInterstitial | feature_ScenesBetweenADs is empty");
+			scenesBetweenADs = 2;
+		}
 		if(!AppController.Instance.nortevikPlayer.FeatureUnlockNoAds
 		   && AppController.Instance.ScenesPlayedFromLastAD >= scenesBetweenADs
 		   && interstitial != null && interstitial.IsLoaded()){

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Collections.Generic;
 using lannebex.domain;
 
 /// <summary>
@@ -11,6 +12,8 @@ public class AudioManager : MonoBehaviour {
 	public AudioSource BackgroundSource;
 	public AudioSource ClickSource;
 	public AudioSource FoundSource;
+
+	readonly Dictionary<AudioSource, Coroutine> fades = new Dictionary<AudioSource, Coroutine>();
 
 	public void PlayClick(){
 		PlaySound(ClickSource);
@@ -30,11 +33,20 @@ public class AudioManager : MonoBehaviour {
 	}
 
 	public void fadeOut(AudioSource source, float seconds, float delay = 0f){
-		StartCoroutine(FadeOutCoroutine(source, seconds, delay));
+		Fade(source, FadeOutCoroutine(source, seconds, delay));
 	}
 
 	public void fadeIn(AudioSource source, float seconds, float delay = 0f){
-		StartCoroutine(FadeInCoroutine(source, seconds, delay));
+		Fade(source, FadeInCoroutine(source, seconds, delay));
+	}
+
+	// A new fade on a source ends the one still running on it.
+	void Fade(AudioSource source, IEnumerator routine){
+		Coroutine running;
+		if(fades.TryGetValue(source, out running)){
+			StopCoroutine(running);
+		}
+		fades[source] = StartCoroutine(routine);
 	}
 
 	IEnumerator FadeOutCoroutine(AudioSource source, float seconds, float delay){

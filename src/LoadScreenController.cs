@@ -75,10 +75,6 @@ public class LoadScreenController : MonoBehaviour {
         {
             SceneManager.LoadScene(AppController.Instance.LevelToLoad);
         }
-        else if (AppController.Instance.LevelToLoad == SceneManager.GetActiveScene().buildIndex )
-        {
-            SceneManager.LoadScene("MainMenu");
-        }
         else
         {
             AppController.Instance.MoveToLevel(1, false);

@@ -32,7 +32,12 @@ public class NortevikPlayer {
 	public int PreviewHintCount {
 		get {
 			if(!PlayerPrefs.HasKey(FeatureId_PreviewHint)){
-				return int.Parse(AppController.Instance.TAGsManager.getTAGsValue(TAGsManager.feature_PreviewHint_InitialCount));
+				int initialCount = 3;
+				if(!int.TryParse(AppController.Instance.TAGsManager.getTAGsValue(TAGsManager.feature_PreviewHint_InitialCount), out initialCount)){
+					NortevikUtils.NortevikDebugWarning("NORTEVIK NortevikPlayer : PreviewHintCount | feature_PreviewHint_InitialCount is empty");
+					initialCount = 3;
+				}
+				return initialCount;
 			}
 			return PlayerPrefs.GetInt(FeatureId_PreviewHint);
 		}

@@ -70,7 +70,14 @@ public class TransformKeys : MonoBehaviour
 
 			if (myCurrentPlace != null) 
 			{
-				myCurrentPlace.GetComponent<PlaceKeysController> ().keyAtThePlace = null;
+				PlaceIngridientsController pc = myCurrentPlace.GetComponent<PlaceIngridientsController> ();
+				if (pc != null && pc.keyAtThePlace == gameObject) {
+					pc.keyAtThePlace = null;
+				}
+				PlaceKeysController pk = myCurrentPlace.GetComponent<PlaceKeysController> ();
+				if (pk != null && pk.keyAtThePlace == gameObject) {
+					pk.keyAtThePlace = null;
+				}
 				myCurrentPlace = null;
 			}
 
@@ -140,7 +147,7 @@ public class TransformKeys : MonoBehaviour
                 pc.keyAtThePlace = null;
             }
             PlaceKeysController pk = myCurrentPlace.GetComponent<PlaceKeysController>();
-            if (pk != null)
+            if (pk != null && pk.keyAtThePlace == gameObject)
             {
                 pk.keyAtThePlace = null;
             }

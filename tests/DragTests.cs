@@ -102,9 +102,9 @@ public class DragTests : GameTest
     static void Drop(TransformKeys key, GameObject over, bool leave = false)
     {
         key.OnMouseDown();
-        over.GetComponent<PlaceKeysController>().OnPointerEnter(null);
+        over.GetComponent<UnityEngine.EventSystems.IPointerEnterHandler>().OnPointerEnter(null);
         Assert.Same(over, key.mouseOverPosition);
-        if (leave) over.GetComponent<PlaceKeysController>().OnPointerExit(null);
+        if (leave) over.GetComponent<UnityEngine.EventSystems.IPointerExitHandler>().OnPointerExit(null);
         key.OnMouseUp();
         Host.Run(0.5f);
     }
@@ -145,5 +145,25 @@ public class DragTests : GameTest
         AtPlace(key1, ui, key1.startPosKey);
         Assert.Same(pos1.transform, key2.transform.parent);
         Assert.Equal(Vector2.one, key2.GetComponent<RectTransform>().anchorMax);
+    }
+
+    [Fact]
+    public void AKeyLeavesAnIngredientSlotAndFreesOnlyASlotThatStillHoldsIt()
+    {
+        LoadScene(3, Keys);
+        GameObject bowl = Scenes.Make("bowl", null, typeof(PlaceIngridientsController));
+        GameObject pos3 = Scenes.Make("pos3", null, typeof(PlaceKeysController));
+        Drop(key1, bowl);
+        Drop(key1, pos1);
+        Assert.Same(key1.gameObject, Held(pos1));
+        AtPlace(key1, pos1, pos1.transform.position);
+        Drop(key2, pos3);
+        Drop(key1, pos3);
+        Assert.Null(Held(pos1));
+        Drop(key2, pos2);
+        Assert.Same(key1.gameObject, Held(pos3));
+        Drop(key2, pos3);
+        key1.BackToStart();
+        Assert.Same(key2.gameObject, Held(pos3));
     }
 }

@@ -1,3 +1,4 @@
+using System.IO;
 using System.Threading;
 using lannebex.domain;
 using UnityEngine;
@@ -52,5 +53,34 @@ public class LevelChangeTests : GameTest
         app.ScenesPlayedFromLastAD = 5;
         Assert.DoesNotContain("AD shown", Output(() => { app.MoveToLevel(1, true); Host.Frame(); }));
         Assert.Equal(3, loads);
+    }
+
+    [Fact]
+    public void RemoteNumbersThatAreNotNumbersFallBackToTheirDefaults()
+    {
+        File.WriteAllText("TagManager.txt", "TAGs_IS_LOADED=true\nfeature_ScenesBetweenADs=two\n");
+        LoadScene(2);
+        AppController app = AppController.Instance;
+        app.ScenesPlayedFromLastAD = 0;
+        app.MoveToLevel(2, true);
+        Host.Frame();
+        Assert.Equal(2, Scene);
+        Assert.Equal(3, app.nortevikPlayer.PreviewHintCount);
+    }
+
+    [Fact]
+    public void MusicIsRightAfterGoingBackToTheMenuWhileTheFadesRun()
+    {
+        PlayerPrefs.SetInt("LastPlayedGameLevel", 2);
+        LoadScene(1);
+        AppController app = AppController.Instance;
+        AudioManager audio = app.AudioManager;
+        app.MoveToLevel(2, false);
+        Host.Run(0.3f);
+        app.MoveToLevel(1, false);
+        Host.Run(2.5f);
+        Assert.Equal(1, Scene);
+        Assert.True(audio.MenuSource.isPlaying);
+        Assert.False(audio.BackgroundSource.isPlaying);
     }
 }

@@ -47,18 +47,20 @@ public class StoryScreenTests : GameTest
         Assert.True(RunUntil(() => Scene == 1));
     }
 
+    static void PlainLoadScreen(int i)
+    {
+        if (i != 14) return;
+        GameObject.Find("LoadScreenCanvas").SetActive(false);
+        LoadScreenController screen = Scenes.Make("LoadScreen", null, typeof(AudioSource), typeof(LoadScreenController)).GetComponent<LoadScreenController>();
+        screen.image = Scenes.Make("Image", screen.transform, typeof(Image));
+        screen.storyText = Scenes.Make("StoryText", screen.transform, typeof(Text));
+    }
+
     [Fact]
     public void PlainStoryScreenShowsTheLevelStoryAndOpensItOnALateTapOrAfterTwentySeconds()
     {
         LoadScene(1);
-        Scenes.Content = i =>
-        {
-            if (i != 14) return;
-            GameObject.Find("LoadScreenCanvas").SetActive(false);
-            LoadScreenController screen = Scenes.Make("LoadScreen", null, typeof(AudioSource), typeof(LoadScreenController)).GetComponent<LoadScreenController>();
-            screen.image = Scenes.Make("Image", screen.transform, typeof(Image));
-            screen.storyText = Scenes.Make("StoryText", screen.transform, typeof(Text));
-        };
+        Scenes.Content = PlainLoadScreen;
         AppController app = AppController.Instance;
         app.MoveToLevel(9, false);
         Host.Frame();
@@ -75,5 +77,23 @@ public class StoryScreenTests : GameTest
         Assert.Equal(14, Scene);
         Host.Run(1f);
         Assert.Equal(3, Scene);
+    }
+
+    [Fact]
+    public void FinalStoryTimerGoesBackToTheMenuWithTheMenuMusic()
+    {
+        LoadScene(2);
+        Scenes.Content = PlainLoadScreen;
+        PlayerPrefs.SetInt("isLastDialogShown", 1);
+        AppController app = AppController.Instance;
+        app.MoveToLevel(2, false);
+        Host.Run(2.5f);
+        app.MoveToLevel(14, false);
+        Host.Frame();
+        Assert.Equal(14, Scene);
+        Assert.True(RunUntil(() => Scene == 1, 21f));
+        Host.Run(2.5f);
+        Assert.True(app.AudioManager.MenuSource.isPlaying);
+        Assert.False(app.AudioManager.BackgroundSource.isPlaying);
     }
 }
