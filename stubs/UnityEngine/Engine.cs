@@ -314,10 +314,10 @@ namespace UnityEngine
             return go;
         }
 
-        /// <summary>Forgets every object, scene, time, input and saved preference (for tests).</summary>
         /// <summary>The application quits: the engine writes the preferences to disk.</summary>
         public static void Quit() { PlayerPrefs.Save(); }
 
+        /// <summary>Forgets every object, scene, time, input and saved preference (for tests).</summary>
         public static void Reset()
         {
             foreach (GameObject go in Engine.objects)
