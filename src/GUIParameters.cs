@@ -307,8 +307,8 @@ public class GUIParameters : MonoBehaviour
         }
         else
         {
-            screenWidth = 480;
-            screenHeight = 640;
+            screenWidth = 640;
+            screenHeight = 480;
         }
 
         Screen.SetResolution(screenWidth, screenHeight, false);

@@ -79,7 +79,7 @@ public class GenerationItems : MonoBehaviour
 
                     }
 
-                    GameObject clone = Instantiate(tmp, posObj, new Quaternion(0, 0, 0, 0));
+                    GameObject clone = Instantiate(tmp, posObj, Quaternion.identity);
                     clone.transform.SetParent(canvas.transform);
 
 

@@ -256,7 +256,7 @@ public class SetupLoadscreenSceneManager : MonoBehaviour
 
         // The keyframes must be in place before Initialize runs below.
         go.GetComponent<LoadscreenImageAndTextManager>().startPosition = pos;
-        go.GetComponent<LoadscreenImageAndTextManager>().keypointsList.AddRange(CreateKeyPointList(currentXmlNode));
+        go.GetComponent<LoadscreenImageAndTextManager>().keypointsList.AddRange(CreateKeyPointList(currentXmlNode, pos));
 
         if (type == 0)
         {
@@ -372,7 +372,7 @@ public class SetupLoadscreenSceneManager : MonoBehaviour
     /// no time. A pair "a,b" uses b as the duration, or 30 if b contains "#". For example, times 2
     /// and then 5 give steps of 2 and 3.
     /// </summary>
-    List<Keypoint> CreateKeyPointList(XmlNode currentXmlNode)
+    List<Keypoint> CreateKeyPointList(XmlNode currentXmlNode, Vector3 lastPosition)
     {
         int keypointOrderIndex = 0;
         float commonKeypointTime = 0f;
@@ -381,6 +381,11 @@ public class SetupLoadscreenSceneManager : MonoBehaviour
 
         foreach (XmlNode node in currentXmlNode.ChildNodes)
         {
+            if (node.NodeType != XmlNodeType.Element)
+            {
+                continue;
+            }
+
             bool isAbsolute = false;
             int orderIndex = 0;
 
@@ -468,10 +473,11 @@ public class SetupLoadscreenSceneManager : MonoBehaviour
             }
 
             // If both coordinates are missing, the position (-1,-1,-1) means no movement. A single
-            // missing coordinate stays -1 and is negated like the other.
+            // missing coordinate keeps the one of the object's last position.
             if (x != -1 || y != -1)
             {
-                position = new Vector3(x, -y, 0);
+                position = new Vector3(x != -1 ? x : lastPosition.x, y != -1 ? -y : lastPosition.y, 0);
+                lastPosition = position;
             }
             else
             {

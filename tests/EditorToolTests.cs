@@ -26,6 +26,7 @@ public class EditorToolTests : GameTest
             Assert.Equal(name, rt.name);
             Assert.Equal(name, rt.GetComponent<Image>().sprite.name);
             Assert.Same(gen.canvas.transform, rt.parent);
+            Assert.Equal(Quaternion.identity, rt.rotation);
             Assert.Equal(new Vector3(x, y, 0), rt.localPosition);
             foreach (Vector2 v in new[] { rt.anchorMin, rt.anchorMax, rt.pivot }) Assert.Equal(new Vector2(0, 1), v);
             Assert.Equal(new Vector2(w, h), rt.sizeDelta);

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using lannebex.domain;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -95,5 +96,29 @@ public class StoryScreenTests : GameTest
         Host.Run(2.5f);
         Assert.True(app.AudioManager.MenuSource.isPlaying);
         Assert.False(app.AudioManager.BackgroundSource.isPlaying);
+    }
+
+    [Fact]
+    public void LocationScriptSkipsCommentsAndMovesOnlyAlongTheCoordinateAKeypointGives()
+    {
+        string path = Path.Combine(Application.dataPath, "Resources", "Images", "Map", "Location2Script.xml");
+        string shipped = File.ReadAllText(path);
+        try
+        {
+            File.WriteAllText(path, "<script width=\"1024\" height=\"768\"><object image=\"Images/Map/arrow.png\" x=\"100\" y=\"600\">" +
+                "<!-- right, then up --><keypoint dt=\"1\" x=\"800\"/><keypoint dt=\"1\" y=\"200\"/><keypoint time=\"wait\"/></object></script>");
+            LoadScene(1);
+            AppController.Instance.MoveToLevel(9, false);
+            Host.Run(0.5f);
+            Transform arrow = GameObject.Find("arrow").transform;
+            Assert.InRange(arrow.localPosition.x, 101f, 799f);
+            Assert.Equal(-600f, arrow.localPosition.y);
+            Host.Run(2f);
+            Assert.Equal(new Vector3(800, -200, 0), arrow.localPosition);
+        }
+        finally
+        {
+            File.WriteAllText(path, shipped);
+        }
     }
 }
