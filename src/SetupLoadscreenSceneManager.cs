@@ -335,7 +335,7 @@ public class SetupLoadscreenSceneManager : MonoBehaviour
         // not the scripted one.
         go.GetComponent<LoadscreenImageAndTextManager>().Initialize();
 
-        // get lpadingScreen width and height
+        // get loading screen width and height
         float lpScreenWidth = GetComponent<RectTransform>().sizeDelta.x;
         float lpScreenHeight = GetComponent<RectTransform>().sizeDelta.y;
 

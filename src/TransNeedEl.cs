@@ -43,23 +43,23 @@ public class TransNeedEl : MonoBehaviour
             if (Input.mousePresent)
             {
                 // Get mouse position
-                Vector3 posMous = new Vector3(Input.mousePosition.x - 
+                Vector3 pointerPosition = new Vector3(Input.mousePosition.x - 
 					sizeObj.x / 2f ,
                     Input.mousePosition.y + sizeObj.y / 2f,
                     Input.mousePosition.z);
 
                 // Change the position
-                gameObject.GetComponent<RectTransform>().position = posMous;
+                gameObject.GetComponent<RectTransform>().position = pointerPosition;
             }
             else if (Input.touchCount > 0)
             {
                 // Get mouse position
-                Vector3 posMous = new Vector3(
+                Vector3 pointerPosition = new Vector3(
 					Input.GetTouch(0).position.x - sizeObj.x / 2f,
                     Input.GetTouch(0).position.y + sizeObj.y / 2f,
                     0);
                 // Change the position
-				gameObject.GetComponent<RectTransform>().position = posMous;
+				gameObject.GetComponent<RectTransform>().position = pointerPosition;
             }
 			else
 			{
@@ -99,9 +99,9 @@ public class TransNeedEl : MonoBehaviour
 	    // calls.
 	    if (SceneManager.GetActiveScene().name == "Level01hidden") 
 		{
-		    float x = Vector3.Distance(this.transform.position, KeyElController.Instance.gameObject.transform.position);
-			NortevikUtils.NortevikDebugOut("TIMETRAP : Repository Item dropped with distance: " + x );
-		    if (x < 70f) {
+		    float distance = Vector3.Distance(this.transform.position, KeyElController.Instance.gameObject.transform.position);
+			NortevikUtils.NortevikDebugOut("TIMETRAP : Repository Item dropped with distance: " + distance );
+		    if (distance < 70f) {
 		      KeyElController.Instance.enter = true;
 		    }
 		    else {

@@ -27,7 +27,7 @@ public class TransformKeys : MonoBehaviour
 	public GameObject myCurrentPlace;
 
     /// <summary>
-    /// False while MoveToStart is running, so presses and return moves are ignored until the move
+    /// False while MoveToTarget is running, so presses and return moves are ignored until the move
     /// ends.
     /// </summary>
     private bool isTargetable = true;
@@ -124,7 +124,7 @@ public class TransformKeys : MonoBehaviour
 
             // The key moves only if no move is already running, but the slot bookkeeping above is
             // updated either way.
-            StartCoroutine(MoveToStart(mouseOverPosition.transform.position, mouseOverPosition));
+            StartCoroutine(MoveToTarget(mouseOverPosition.transform.position, mouseOverPosition));
 
 		}
         else
@@ -157,20 +157,20 @@ public class TransformKeys : MonoBehaviour
 
         gameObject.GetComponent<RectTransform>().localScale = new Vector3(1f, 1f, 1f);
 
-        StartCoroutine(MoveToStart(startPosKey, ui));
+        StartCoroutine(MoveToTarget(startPosKey, ui));
     }
 
     /// <summary>
     /// Reparents the key to parent, then moves it at 1000 units per second until it is within 1
     /// unit of the target.
     /// </summary>
-    IEnumerator MoveToStart(Vector3 moveto, GameObject parent)
+    IEnumerator MoveToTarget(Vector3 target, GameObject parent)
     {
         if (isTargetable)
         {
             isTargetable = false;
             float distanceElement = 10f;
-            Debug.Log("Start MoveToStart coroutine");
+            Debug.Log("Start MoveToTarget coroutine");
             if (parent != null)
             {
                 // The loop compares parent names, not objects, so it also stops when a different
@@ -185,9 +185,9 @@ public class TransformKeys : MonoBehaviour
 
             while (distanceElement > 1f)
             {
-                distanceElement = Vector3.Distance(transform.position, moveto);
+                distanceElement = Vector3.Distance(transform.position, target);
 
-                gameObject.transform.position = Vector3.MoveTowards(gameObject.transform.position, moveto, Time.deltaTime * 1000);
+                gameObject.transform.position = Vector3.MoveTowards(gameObject.transform.position, target, Time.deltaTime * 1000);
                 yield return new WaitForSeconds(Time.deltaTime);
             }
 
@@ -195,7 +195,7 @@ public class TransformKeys : MonoBehaviour
             {
                 // In fuse02 the key is stretched to fill the slot rect, except when it returns to
                 // its start.
-                if ( SceneManager.GetActiveScene().name.Equals("fuse02") && moveto != startPosKey)
+                if ( SceneManager.GetActiveScene().name.Equals("fuse02") && target != startPosKey)
                     {
                         gameObject.GetComponent<RectTransform>().anchorMax = new Vector2(1, 1);
                         gameObject.GetComponent<RectTransform>().anchorMin = new Vector2(0, 0);
@@ -213,7 +213,7 @@ public class TransformKeys : MonoBehaviour
                 }
 
             }
-            Debug.Log("End MoveToStart coroutine");
+            Debug.Log("End MoveToTarget coroutine");
             isTargetable = true;
         }
         yield return new WaitForSeconds(Time.deltaTime);

@@ -628,20 +628,20 @@ namespace lannebex.domain {
 		}
 
 		public void closeDialogsIfNeeded(){
-			GameObject dialogCanvyas = GameObject.Find ("DialogCanvas");
+			GameObject dialogCanvas = GameObject.Find ("DialogCanvas");
 			
-			if(null != dialogCanvyas){
-				Transform dialog = dialogCanvyas.transform.Find("Dialog");
+			if(null != dialogCanvas){
+				Transform dialog = dialogCanvas.transform.Find("Dialog");
 				if(null != dialog && dialog.gameObject.activeSelf){
 					dialog.gameObject.GetComponent<DialogPanelManager>().OkButton();
 				}
 
-				Transform shop = dialogCanvyas.transform.Find("Shop");
+				Transform shop = dialogCanvas.transform.Find("Shop");
 				if(null != shop && shop.gameObject.activeSelf){
 					shop.gameObject.GetComponent<ShopPanelManager>().CloseDialog();
 				}
 
-				Transform rateDialog = dialogCanvyas.transform.Find("RateDialog");
+				Transform rateDialog = dialogCanvas.transform.Find("RateDialog");
 				if(null != rateDialog && rateDialog.gameObject.activeSelf){
 					rateDialog.gameObject.GetComponent<RatePanelManager>().CloseDialog();
 				}
@@ -671,7 +671,7 @@ namespace lannebex.domain {
 			}
 		}
 	
-		private int savedTragetFrameRate = -1;
+		private int savedTargetFrameRate = -1;
 		private float savedFixedDeltaTime = 0.05f;
 		
 		/// <summary>
@@ -685,11 +685,11 @@ namespace lannebex.domain {
 			
 			// Writes a probe key once per install and reads it back, to log an error when
 			// PlayerPrefs cannot store values.
-			string testasBunduFile = "NortevikTestPrefs";
-			if(!PlayerPrefs.HasKey(testasBunduFile)){
-				PlayerPrefs.SetInt(testasBunduFile, 3);
+			string testPrefsKey = "NortevikTestPrefs";
+			if(!PlayerPrefs.HasKey(testPrefsKey)){
+				PlayerPrefs.SetInt(testPrefsKey, 3);
 				PlayerPrefs.Save();
-				int testVal = PlayerPrefs.GetInt(testasBunduFile, 0);
+				int testVal = PlayerPrefs.GetInt(testPrefsKey, 0);
 				if(testVal != 3){
 					NortevikUtils.NortevikDebugError("NORTEVIK : ERROR : PlayerPrefs doesn't work");
 				}
@@ -697,8 +697,8 @@ namespace lannebex.domain {
 			
 			if(focusStatus){
 				//unpause events
-				if(savedTragetFrameRate > 1){
-					Application.targetFrameRate = savedTragetFrameRate;
+				if(savedTargetFrameRate > 1){
+					Application.targetFrameRate = savedTargetFrameRate;
 				}
 				else{
 					Application.targetFrameRate = 30;
@@ -709,7 +709,7 @@ namespace lannebex.domain {
 			}
 			else{
 				//pause events
-				savedTragetFrameRate = Application.targetFrameRate;
+				savedTargetFrameRate = Application.targetFrameRate;
 				Application.targetFrameRate = 1;
 				
 				savedFixedDeltaTime = Time.fixedDeltaTime;
@@ -742,11 +742,11 @@ namespace lannebex.domain {
 				if(null == rateDialog){
 					rateDialog = Instantiate(RateDialogPrefab) as GameObject;
 					rateDialog.name = "RateDialog";
-					GameObject dialogCanvyas = GameObject.Find ("DialogCanvas");
-					if(null != dialogCanvyas){
+					GameObject dialogCanvas = GameObject.Find ("DialogCanvas");
+					if(null != dialogCanvas){
 						// Passing false keeps the prefab's local layout. The anchors are then set
 						// from 0 to 1 so the dialog stretches over the whole canvas.
-						rateDialog.transform.SetParent(dialogCanvyas.transform, false);
+						rateDialog.transform.SetParent(dialogCanvas.transform, false);
 						
 						rateDialog.GetComponent<RectTransform>().anchorMin = new Vector2(0.0f, 0.0f);
 						rateDialog.GetComponent<RectTransform>().anchorMax = new Vector2(1.0f, 1.0f);
@@ -826,10 +826,10 @@ namespace lannebex.domain {
 				ret.Append(listOfItemsNames[i] + ",");
 			}
 			
-			string ret2 = ret.ToString();
-			Debug.Log("saved played items: " + ret2);
+			string playedItems = ret.ToString();
+			Debug.Log("saved played items: " + playedItems);
 			
-			PlayerPrefs.SetString(levelPlayedItems, ret2);
+			PlayerPrefs.SetString(levelPlayedItems, playedItems);
 			
 			
 			string PlayedItemsCount = "PlayedItemsCount_"+levelNum.ToString();
@@ -857,11 +857,11 @@ namespace lannebex.domain {
 		public static void SetStarsForLevel(int levelNum, int stars){
 			// A level with no stored stars reads as 0. The achievement counts each time a level
 			// reaches 3 stars from a different value.
-			int temp = PlayerPrefs.GetInt ("Stars_L" + levelNum.ToString ());
-			if (temp != 3 && stars == 3)
+			int storedStars = PlayerPrefs.GetInt ("Stars_L" + levelNum.ToString ());
+			if (storedStars != 3 && stars == 3)
 				Instance.AchivMaxStarsLevels++;
 			// The stored star count only ever increases. A worse result keeps the best one.
-			if(temp < stars){
+			if(storedStars < stars){
 				PlayerPrefs.SetInt("Stars_L" + levelNum.ToString(), stars);
 				PlayerPrefs.Save();
 			}
