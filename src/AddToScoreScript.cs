@@ -13,8 +13,7 @@ public class AddToScoreScript : MonoBehaviour
     {
         Destroy(gameObject, 4);
         rect = gameObject.GetComponent<RectTransform>();
-        Vector2 newV = new Vector2(Screen.width * 0.88f, Screen.height * 0.95f);
-        transform.DOMove(newV, 3);
+        transform.DOMove(new Vector2(Screen.width * 0.88f, Screen.height * 0.95f), 3);
         GetComponent<UnityEngine.UI.Text>().DOFade(0, 2.5f);
     }
 }

@@ -26,8 +26,7 @@ public class EndScreenResiser : MonoBehaviour
     private void ResizeDialog()
     {
         Text ts = ScoreMessage.GetComponent<Text>();
-        var am = LanguageController.Instance.GetString("replay_prompt_msg");
-        ts.text = am;
+        ts.text = LanguageController.Instance.GetString("replay_prompt_msg");
 
         ScoreMessage.SetActive(false);
     }

@@ -100,7 +100,7 @@ public class GenerationItems : MonoBehaviour
                     NortevikUtils.NortevikDebugOut( Resources.Load<Sprite>("Images/" + nameXML + "/" + nameImg));
 
                     clone.name = nameImg;
-                    clone.GetComponent<Image>().sprite = Resources.Load<Sprite>("Images/" + nameXML + "/" + nameImg) as Sprite;
+                    clone.GetComponent<Image>().sprite = Resources.Load<Sprite>("Images/" + nameXML + "/" + nameImg);
                
                     // Sizes the item to its sprite.
                     clone.GetComponent<Image>().SetNativeSize();

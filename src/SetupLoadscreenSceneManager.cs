@@ -46,7 +46,7 @@ public class SetupLoadscreenSceneManager : MonoBehaviour
                 XmlNodeList list = xmlDoc.GetElementsByTagName("location"); // locations list from game map xml file
 
                 XmlNode levelNode = list[levelIndex];
-                XmlAttribute levelNodeScriptNameAttribute = (XmlAttribute)levelNode.Attributes["script"];
+                XmlAttribute levelNodeScriptNameAttribute = levelNode.Attributes["script"];
                 if (null != levelNodeScriptNameAttribute)
                 {
                     // Only ".xml" is stripped, because Resources.Load takes a path without its
@@ -240,15 +240,15 @@ public class SetupLoadscreenSceneManager : MonoBehaviour
 
         if (type == 0)
         {
-            go = Instantiate(imagePrefab, pos, Quaternion.identity, transform) as GameObject;
+            go = Instantiate(imagePrefab, pos, Quaternion.identity, transform);
         }
         if (type == 1)
         {
-            go = Instantiate(textPrefab, pos, Quaternion.identity, transform) as GameObject;
+            go = Instantiate(textPrefab, pos, Quaternion.identity, transform);
         }
         if (type == 2)
         {
-            go = Instantiate(imageWithTextPrefab, pos, Quaternion.identity, transform) as GameObject;
+            go = Instantiate(imageWithTextPrefab, pos, Quaternion.identity, transform);
         }
 
         //get rectTransform

@@ -98,7 +98,7 @@ public class TAGsManager : MonoBehaviour
         _defaultValues.Add(promo_applicationIDForPromo, "com.zenvozo.hiddenobjectgames.loveromance,com.zenvozo.holmes,com.zenvozo.zombies,com.zenvozo.timetrap,com.zenvozo.hiddenobjectadventure.aroundtheworld");
 
 
-        string h = getTAGsValue(openAllScenes);
+        getTAGsValue(openAllScenes);
     }
 
     public string getTAGsValue(string key)

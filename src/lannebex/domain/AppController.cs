@@ -457,10 +457,7 @@ namespace lannebex.domain {
 			if(levelName.Equals("MainMenu")){
 				GameObject goToScrollView = GameObject.Find("SelectLevelScrollView");
 				if(null != goToScrollView){
-					float scrollPos = 0;
-					ScrollRect goToScroll = goToScrollView.GetComponent<ScrollRect>();
-					
-					CoverFlowScroll coverFlow = GameObject.Find("SelectLevelScrollView").GetComponent<CoverFlowScroll>();
+					CoverFlowScroll coverFlow = goToScrollView.GetComponent<CoverFlowScroll>();
 					if(coverFlow != null){
 						// Cover-flow buttons start at build index 2, so button = level - 2. When
 						// the last played level is sceneCount - 2, the view goes back to button 0.
@@ -802,16 +799,12 @@ namespace lannebex.domain {
 			string levelMaxPlayedItemsCount = "MaxPlayedItemsCount_"+levelNum.ToString();
 			
 			// Returns -1 when no maximum has been stored for the level.
-			int ret = PlayerPrefs.GetInt(levelMaxPlayedItemsCount, -1);
-			
-			return ret;
+			return PlayerPrefs.GetInt(levelMaxPlayedItemsCount, -1);
 		}
 		
 		public static int GetPlayedItemsCountForLevel(int levelNum){
 			string PlayedItemsCount = "PlayedItemsCount_"+levelNum.ToString();
-			int ret = PlayerPrefs.GetInt(PlayedItemsCount, 0);
-			
-			return ret;
+			return PlayerPrefs.GetInt(PlayedItemsCount, 0);
 		}
 
 		/// <summary>
