@@ -65,7 +65,7 @@ public class DoorLevelManager : MonoBehaviour
 
 	void GenerateIndexArray()
 	{
-		for (int i = 0; i < 3; i++)
+		for (int i = 0; i < indexArray.Length; i++)
 		{
 			// The int overload of Random.Range excludes the upper bound, giving 0 to 3, and
 			// repeats are allowed.
@@ -105,7 +105,7 @@ public class DoorLevelManager : MonoBehaviour
 
 		// Three correct presses complete one round; currentSequenceIndex picks the message for
 		// rounds 0, 1 and 2.
-		if (currentQuartIndex == 3)
+		if (currentQuartIndex == indexArray.Length)
 		{
 			currentQuartIndex = 0;
 			

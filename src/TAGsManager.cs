@@ -45,9 +45,9 @@ public class TAGsManager : MonoBehaviour
         _defaultValues.Add(NortevikPurchasing.IapId_LikeABoss, "FastHint:Ever, Skip:Ever, UnlockNoAds:Ever, PreviewHint:50");
 
         _defaultValues.Add(NortevikPurchasing.IapId_PreviewHintPack, "PreviewHint:" + iap_PreviewHintPackDefaultSize.ToString());
-        _defaultValues.Add(NortevikPurchasing.IapId_PreviewHintPack + "Size", iap_PreviewHintPackDefaultSize.ToString());
-        _defaultValues.Add(NortevikPlayer.FeatureId_PreviewHint + "_InitialCount", "3");
-        _defaultValues.Add(NortevikPlayer.FeatureId_PreviewHint + "_DefaultRewards", "0");
+        _defaultValues.Add(iap_PreviewHintPackSize, iap_PreviewHintPackDefaultSize.ToString());
+        _defaultValues.Add(feature_PreviewHint_InitialCount, "3");
+        _defaultValues.Add(feature_PreviewHint_DefaultRewards, "0");
         _defaultValues.Add(feature_ScenesBetweenADs, "2");
         _defaultValues.Add(feature_ADsTestDeviceIDs, string.Empty);
         _defaultValues.Add(feature_HintTimeout, "30");
