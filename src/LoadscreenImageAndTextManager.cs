@@ -16,14 +16,13 @@ public class LoadscreenImageAndTextManager : MonoBehaviour
     public bool isEnded;
     public GameObject textGO;
 
-    private Vector3 startScale;
-    private float startAlpha;
     private bool skipKeypoint;
 
+    /// <summary>
+    /// Each keyframe starts from the object's state at that moment, so nothing is recorded here.
+    /// </summary>
     public void Initialize()
     {
-        startScale = transform.localScale;
-        startAlpha = GetAlpha();
     }
 
     public void StartAnimationCoroutine()
